@@ -1,0 +1,41 @@
+using UnityEngine;
+using DG.Tweening;
+namespace ShopOL
+{
+    /// <summary>
+    /// Gives the attached element a short scale pulse every five seconds.
+    /// </summary>
+    public class RideoShake : MonoBehaviour
+    {
+        private RectTransform Rideo;
+        private float waitTime = 5f;
+        Sequence m_Tweenr;
+        // Use this for initialization
+        void Start()
+        {
+            Rideo = gameObject.GetComponent<RectTransform>();
+            // The sequence is kept alive and paused so it can be restarted each time instead of
+            // built again.
+            m_Tweenr = DOTween.Sequence().Append(Rideo.DOScale(new Vector3(Rideo.localScale.x + 0.03f, Rideo.localScale.y + 0.03f, 1), 0.2f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo)).SetAutoKill(false).Pause();
+
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            if (waitTime > 0)
+            {
+                waitTime -= Time.deltaTime;
+            }
+
+            if (waitTime < 0)
+            {
+                // Finishing any running tween on the transform first stops pulses from stacking
+                // and drifting the scale.
+                Rideo.DOComplete();
+                m_Tweenr.Restart();
+                waitTime = 5f;
+            }
+        }
+    }
+}
