@@ -50,6 +50,10 @@ namespace ShopOL
             PlayerPrefs.SetInt(MissionName.Mission1.ToString(), 1);
             UIRoot uiRoot = UnityEngine.Object.Instantiate(AssetBundleManager.Instance.LoadAsset<GameObject>(AssetBundleNames.shoponlineprefabs, "UIRoot")).GetComponent<UIRoot>();
             uiRoot.Init();
+            GameDataManager.Init();
+            LanguageManager.Instance.Init();
+            MissionManager.Instance.Init();
+            StartTalkingData.Instance.Init();
             
 
             LogoTransition.OpenLogoTransition().IsGoStartWindow = true;

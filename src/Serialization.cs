@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 
@@ -68,6 +69,54 @@ namespace ShopOL
         public string Des;// 动作指令
         public string FaceType;//表情类型
         public string Shake = "";//震动
+    }
+
+    /// <summary>
+    /// JsonUtility不能直接序列化List，包一层
+    /// </summary>
+    [Serializable]
+    public class Serialization<T>
+    {
+        [SerializeField]
+        List<T> target;
+
+        public Serialization(List<T> target)
+        {
+            this.target = target;
+        }
+
+        public List<T> ToList()
+        {
+            return target;
+        }
+    }
+
+    /// <summary>
+    /// JsonUtility不能直接序列化Dictionary，键和值分成两个List
+    /// </summary>
+    [Serializable]
+    public class Serialization<TKey, TValue>
+    {
+        [SerializeField]
+        List<TKey> keys;
+        [SerializeField]
+        List<TValue> values;
+
+        public Serialization(Dictionary<TKey, TValue> target)
+        {
+            keys = new List<TKey>(target.Keys);
+            values = new List<TValue>(target.Values);
+        }
+
+        public Dictionary<TKey, TValue> ToDictionary()
+        {
+            Dictionary<TKey, TValue> target = new Dictionary<TKey, TValue>();
+            for (int i = 0; i < keys.Count; i++)
+            {
+                target[keys[i]] = values[i];
+            }
+            return target;
+        }
     }
 
 }

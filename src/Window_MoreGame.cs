@@ -97,7 +97,7 @@ namespace ShopOL
                         break;
                 }
             }
-            else if (GameDataManager.m_Platform ==  GamePlatform.Taptap)
+            else if (GameDataManager.m_Platform ==  GamePlatform.TapTap)
             {
                 // Taptap and P3839 cover all seven indices.
                 switch (index)

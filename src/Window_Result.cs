@@ -231,7 +231,7 @@ namespace ShopOL
                 MoreGameImage.sprite = MoreGameSprites[1];
                 MoreGameImage.SetNativeSize();
             }
-            else if (GameDataManager.m_Platform == GamePlatform.Taptap)
+            else if (GameDataManager.m_Platform == GamePlatform.TapTap)
             {
                 BtnPlatform.sprite = PlatformSprite[0];
                 BtnPlatform.SetNativeSize();
