@@ -164,9 +164,7 @@ namespace ShopOL
                 if (tempData != null)
                 {
                     string bagJson = JsonUtility.ToJson(tempData);
-                    // Written under "BagItems" while the read above uses "BagInfos", so this file
-                    // is not read back by this method.
-                    FileManager.WriteFile("BagItems", bagJson);
+                    FileManager.WriteFile("BagInfos", bagJson);
                 }
             }
 
