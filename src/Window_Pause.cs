@@ -19,7 +19,7 @@ namespace ShopOL
         {
             base.Open();
             // The game is paused before the ad is shown, so play cannot go on behind the pop-up.
-            GameDataManager.GamePause(1, true);
+            GameDataManager.GamePause(0, true);
             title.text = LanguageManager.Instance.GetText("141");
             AdManager.Instance.HideBannerAd();
             // Oppo and Vivo show an interstitial. Every other platform shows the clue ad, which

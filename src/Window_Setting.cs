@@ -71,8 +71,7 @@ namespace ShopOL
                     break;
             }
             LanguageManager.Instance.GetLanguageInfo();
-            // The label here uses key "100", but Init uses "10000".
-            m_LanguageText.text = LanguageManager.Instance.GetText("100");
+            m_LanguageText.text = LanguageManager.Instance.GetText("10000");
         }
     }
 }
