@@ -19,6 +19,7 @@ namespace ShopOL
         public void ShowHighLight()
         {
             gameObject.SetActive(true);
+            transform.SetAsLastSibling();
         }
 
         public void HideHighLight()
