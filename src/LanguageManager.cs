@@ -82,10 +82,11 @@ namespace ShopOL
         public string GetText(string id)
         {
             TextsData datas;
-            // For an unknown ID the error is logged, but datas is null, so the next line throws.
+            // For an unknown ID the error is logged and the text is empty.
             if (!m_TextDic.TryGetValue(id, out datas))
             {
                 Debug.LogError(string.Format("ID = {0} Language Not Found", id));
+                return "";
             }
             return datas.text;
         }

@@ -119,6 +119,13 @@ namespace ShopOL.Tests
         }
 
         [Fact]
+        public void AnUnknownTextIdIsLoggedAndGivesAnEmptyText()
+        {
+            Assert.Equal("", LanguageManager.Instance.GetText("99999"));
+            Assert.Contains("[Error] ID = 99999 Language Not Found", Output.ToString());
+        }
+
+        [Fact]
         public void TipsAreLoadedAndUnlockedTipsAreSavedOnce()
         {
             Assert.Equal(new[] { "1_1", "1_2" }, TipManager.Instance.GetNowMissionAllTipsInfo(1).ConvertAll(t => t.ID));
