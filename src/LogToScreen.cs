@@ -48,6 +48,12 @@ namespace ShopOL
             windowRect = new Rect(0, 0, Screen.width, Screen.height / 4);
         }
 
+        private void OnDestroy()
+        {
+            // The handler goes with the console, so a destroyed one no longer collects logs.
+            Application.RegisterLogCallback(null);
+        }
+
         private void OnGUI()
         {
             // These skin sizes apply to the shared GUI skin, so every other OnGUI drawer in the

@@ -40,6 +40,11 @@ namespace ShopOL
         /// </summary>
         private Sprite initSprite;
 
+        /// <summary>
+        /// 是否正在播放
+        /// </summary>
+        private bool m_IsPlaying;
+
         public RectTransform GetRectTransform()
         {
             Image myimage = this.GetComponent<Image>();
@@ -64,8 +69,16 @@ namespace ShopOL
                 m_MyImage = this.GetComponent<Image>();
             }
 
+            // A run still going is stopped first, so only one runs and its frame is not remembered
+            // as the start sprite.
+            if (m_IsPlaying)
+            {
+                Stop();
+            }
+
             // The sprite shown before the first frame is remembered so Stop can put it back.
             initSprite = m_MyImage.sprite;
+            m_IsPlaying = true;
 
             // The coroutine is started by name so Stop can end it by the same name.
             StartCoroutine("AnimStart");
@@ -74,6 +87,12 @@ namespace ShopOL
         public void Stop()
         {
             StopCoroutine("AnimStart");
+            // A stop during the start delay shows the image again.
+            if (m_IsPlaying)
+            {
+                m_MyImage.enabled = true;
+            }
+            m_IsPlaying = false;
             // Assumes Play ran first; m_MyImage is only fetched in Play.
             m_MyImage.sprite = initSprite;
             m_MyImage.SetNativeSize();
@@ -82,6 +101,7 @@ namespace ShopOL
 
         private void End()
         {
+            m_IsPlaying = false;
             switch (m_EndType)
             {
                 case PlayFrameEndType.Disable:
@@ -129,11 +149,12 @@ namespace ShopOL
                         m_MyImage.SetNativeSize();
                         index += direction;
                         // At either end the direction flips and the index steps back two, so end
-                        // frames are not shown twice; e.g. with 4 frames: 0,1,2,3,2,1,0,1...
+                        // frames are not shown twice; e.g. with 4 frames: 0,1,2,3,2,1,0,1...; a single
+                        // frame stays at 0.
                         if (index > m_SpriteList.Length - 1 || index < 0)
                         {
                             direction = -direction;
-                            index += 2 * direction;
+                            index = Mathf.Clamp(index + 2 * direction, 0, m_SpriteList.Length - 1);
                             // Each bounce at either end counts as one repeat, so one full
                             // back-and-forth cycle uses two.
                             time--;

@@ -37,5 +37,11 @@ namespace ShopOL
                 waitTime = 5f;
             }
         }
+
+        // The kept sequence is not killed by itself, so it is killed with its object.
+        void OnDestroy()
+        {
+            m_Tweenr.Kill();
+        }
     }
 }

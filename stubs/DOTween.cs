@@ -240,6 +240,12 @@ namespace DG.Tweening
             return t;
         }
 
+        // A tween that was never made is ignored.
+        public static void Kill(this Tween t)
+        {
+            if (t != null) t.m_Killed = true;
+        }
+
         public static T Pause<T>(this T t) where T : Tween
         {
             t.m_Playing = false;

@@ -98,6 +98,8 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+
+        public static int Clamp(int value, int min, int max) { return Math.Max(min, Math.Min(value, max)); }
     }
 
     public struct Vector2
