@@ -108,7 +108,7 @@ namespace ShopOL
         {
             // Height over width, so a 1920x1080 portrait screen gives about 1.78 and landscape
             // gives about 0.56.
-            get { return (float)Screen.height / (float)Screen.width; }
+            get { return (float)Screen.height / Screen.width; }
         }
 
         #endregion

@@ -65,7 +65,7 @@ namespace ShopOL
         private void Guide01()
         {
             m_HighLight.ShowHighLight();
-            (m_HighLight.m_GuideBg.rectTransform as RectTransform).sizeDelta = new Vector2(540, 160);
+            m_HighLight.m_GuideBg.rectTransform.sizeDelta = new Vector2(540, 160);
             m_HighLight.SetLightGuide(new Vector2(0, 0), LanguageManager.Instance.GetText("162"));
             m_HighLight.m_LightBtn.SetActive(true);
             m_HighLight.m_LightBtnCanvas.overrideSorting = true;
@@ -73,7 +73,7 @@ namespace ShopOL
         }
         private void Guide02()
         {
-            (m_HighLight.m_GuideBg.rectTransform as RectTransform).sizeDelta = new Vector2(540, 160);
+            m_HighLight.m_GuideBg.rectTransform.sizeDelta = new Vector2(540, 160);
             m_HighLight.SetLightGuide(new Vector2(), LanguageManager.Instance.GetText("163"));
             // The last step clears the text, hides the highlight button and the overlay, and saves
             // the flag that ends the tutorial.
