@@ -421,12 +421,10 @@ namespace ShopOL
         {
             // A missing key starts from 1, so its first increment stores 2, while a key seeded "0"
             // by SetAllCollect goes to 1.
-            int m_Value = int.Parse(GetCollectData(Key, "1"));
-            m_Value++;
+            int value = int.Parse(GetCollectData(Key, "1"));
+            value++;
 
-            string m_ValueString = m_Value.ToString();
-
-            SaveCollect(Key, m_ValueString);
+            SaveCollect(Key, value.ToString());
 
             // The global star count rises by one per new collectable, in step with the per-mission
             // counter.

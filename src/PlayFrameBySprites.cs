@@ -47,8 +47,7 @@ namespace ShopOL
 
         public RectTransform GetRectTransform()
         {
-            Image myimage = this.GetComponent<Image>();
-            return myimage.rectTransform;
+            return this.GetComponent<Image>().rectTransform;
         }
 
         void OnEnable()
