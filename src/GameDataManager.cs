@@ -231,15 +231,15 @@ namespace ShopOL
         /// Unknown keys read as false; flags are one-way true until ClearOperation, which runs when
         /// a new mission instance is created.
         /// </summary>
-        public static bool GetOperation(string m_key)
+        public static bool GetOperation(string Key)
         {
             bool returnBool = false;
-            m_OperationDic.TryGetValue(m_key, out returnBool);
+            m_OperationDic.TryGetValue(Key, out returnBool);
             return returnBool;
         }
-        public static void SetOperation(string m_key)
+        public static void SetOperation(string Key)
         {
-            m_OperationDic[m_key] = true;
+            m_OperationDic[Key] = true;
         }
         public static void ClearOperation()
         {

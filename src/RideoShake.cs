@@ -7,16 +7,16 @@ namespace ShopOL
     /// </summary>
     public class RideoShake : MonoBehaviour
     {
-        private RectTransform Rideo;
+        private RectTransform m_RectTransform;
         private float waitTime = 5f;
         Sequence m_Tweenr;
         // Use this for initialization
         void Start()
         {
-            Rideo = gameObject.GetComponent<RectTransform>();
+            m_RectTransform = gameObject.GetComponent<RectTransform>();
             // The sequence is kept alive and paused so it can be restarted each time instead of
             // built again.
-            m_Tweenr = DOTween.Sequence().Append(Rideo.DOScale(new Vector3(Rideo.localScale.x + 0.03f, Rideo.localScale.y + 0.03f, 1), 0.2f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo)).SetAutoKill(false).Pause();
+            m_Tweenr = DOTween.Sequence().Append(m_RectTransform.DOScale(new Vector3(m_RectTransform.localScale.x + 0.03f, m_RectTransform.localScale.y + 0.03f, 1), 0.2f).SetEase(Ease.Linear).SetLoops(2, LoopType.Yoyo)).SetAutoKill(false).Pause();
 
         }
 
@@ -32,7 +32,7 @@ namespace ShopOL
             {
                 // Finishing any running tween on the transform first stops pulses from stacking
                 // and drifting the scale.
-                Rideo.DOComplete();
+                m_RectTransform.DOComplete();
                 m_Tweenr.Restart();
                 waitTime = 5f;
             }

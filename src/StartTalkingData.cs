@@ -15,7 +15,7 @@ namespace ShopOL
         /// 是否开启talkingdata
         /// </summary>
         static bool IsStartTalking = false;
-        float attackTimer;
+        float nextCheckTime;
         private string Plaform;
 
         private static StartTalkingData m_Instance;
@@ -54,7 +54,7 @@ namespace ShopOL
             {
                 // With no network a poll is armed; FixedUpdate then checks again roughly every
                 // three seconds until it connects.
-                attackTimer = 3f;
+                nextCheckTime = 3f;
                 isTimer = true;
             }
             else
@@ -70,18 +70,18 @@ namespace ShopOL
         {
 
 
-            // attackTimer holds an absolute time; once passed it is set to 0, which is the signal
+            // nextCheckTime holds an absolute time; once passed it is set to 0, which is the signal
             // to poll.
-            if (attackTimer - Time.time < 0)
+            if (nextCheckTime - Time.time < 0)
             {
-                attackTimer = 0;
+                nextCheckTime = 0;
             }
-            if (attackTimer == 0 && isTimer == true)
+            if (nextCheckTime == 0 && isTimer == true)
             {
 
                 HaveNetWork();
                 // Sets the next check three seconds from now.
-                attackTimer = Time.time + 3;
+                nextCheckTime = Time.time + 3;
             }
             
 

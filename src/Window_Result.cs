@@ -43,7 +43,7 @@ namespace ShopOL
 
         //各个关卡通关星数解锁限制
         int[] m_MissUnlockNeed = new int[] { 15, 17, 19, 21, 23, 25, 27, 29, 31, 32, 34, 36, 38, 40, 42 };
-        private Sequence quence;
+        private Sequence m_GoldSequence;
         public override void Init(WindowName Name)
         {
             base.Init(Name);
@@ -68,10 +68,10 @@ namespace ShopOL
             }
             // The gold tween is built once and kept alive, unpaused, so that Success can Restart
             // it on every win.
-            quence = DOTween.Sequence();
+            m_GoldSequence = DOTween.Sequence();
 
-            quence.Insert(0.5f, Gold.DOAnchorPosY(20, 0.5f));
-            quence.SetAutoKill(false).Pause();
+            m_GoldSequence.Insert(0.5f, Gold.DOAnchorPosY(20, 0.5f));
+            m_GoldSequence.SetAutoKill(false).Pause();
         }
 
         public override void Open()
@@ -95,7 +95,7 @@ namespace ShopOL
         }
         public void Success()
         {
-            quence.Restart();
+            m_GoldSequence.Restart();
             if (!GameDataManager.IsWhiteBag)
             {
                 AdManager.Instance.HideBannerAd();
@@ -300,13 +300,13 @@ namespace ShopOL
         /// FailIndex is the position of the operation name in m_FailOperationName. An unknown name
         /// falls back to 0. Sprite names are numbered from 1, so index 0 loads "收集_1".
         /// </summary>
-        public void WhichFail(string m_OperationName)
+        public void WhichFail(string OperationName)
         {
 
             FailIndex = 0;
             for (int i = 0; i < m_FailOperationName.Length; i++)
             {
-                if (m_FailOperationName[i] == m_OperationName)
+                if (m_FailOperationName[i] == OperationName)
                 {
                     FailIndex = i;
                     break;
