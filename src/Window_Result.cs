@@ -114,7 +114,7 @@ namespace ShopOL
             // 取出当前关卡下标加1，避免关卡消息延迟
             int nextMissionIndex = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
             //当index等于下标时表示已通关所有关卡
-            if (nextMissionIndex == Enum.GetNames(typeof(MissionName)).Length)
+            if (nextMissionIndex == m_MaxMissionIndex)
             {
                 PassAllLevel();
                 return;
